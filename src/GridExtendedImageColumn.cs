@@ -1,0 +1,127 @@
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+using System.ComponentModel;
+
+using Divelements.SandGrid;
+using Divelements.SandGrid.Specialized;
+using Divelements.SandGrid.Rendering;
+
+
+namespace Vector.CANalyzer.ExtendedSandGrid
+{
+
+    /// <summary>
+    /// ExtendedImageColumn supporting spanning columns
+    /// </summary>
+    public class GridExtendedImageColumn : GridImageColumn, IExtendedGridColumn
+    {
+        #region members
+
+        // Events
+        public event MouseEventHandler MouseDown;
+        public event MouseEventHandler MouseUp;
+
+        private GridExtendedColumnCore mColumnCore;
+        private int _SpanningWidth = 1;
+
+        #endregion members
+
+        #region properties
+
+        /// <summary>
+        /// If greater than 1, determines the width of the column, in terms of the number of
+        /// columns it spans. Determines the range within which cell editors can be used.
+        /// </summary>
+        [Description("If greater than 1, determines the width of the column, in terms of the number of columns it spans. Determines the range within which cell editors can be used.")]
+        [DefaultValue(1)]
+        [Category("Column")]
+        public int SpanningWidth
+        {
+            get
+            {
+                return _SpanningWidth;
+            }
+            set
+            {
+                _SpanningWidth = value;
+            }
+        }
+
+        #endregion properties
+
+        #region methods
+
+        public void RedrawColumn()
+        {
+            RedrawNeeded(true);
+        }
+
+        #endregion methods
+
+        /// <summary>
+        /// Initializes a new instance of the ExtendedColumn class.
+        /// </summary>
+        public GridExtendedImageColumn() : base()
+        {
+            InitColumn();
+        }
+
+        /// <summary>
+        /// Initializes a new instance of the ExtendedColumn class with the specified text and width.
+        /// </summary>
+        /// <param name="text">Text that the GridColumn should have</param>
+        /// <param name="width">Width that the GridColumn should have</param>
+        public GridExtendedImageColumn(string text, int width) : base(text, width)
+        {
+            InitColumn();
+        }
+
+        private void InitColumn()
+        {
+            mColumnCore = new GridExtendedColumnCore(this);
+            // Image cells are display-only and are centred both horizontally and vertically.
+            AllowEditing = false;
+            CellHorizontalAlignment = StringAlignment.Center;
+            CellVerticalAlignment = StringAlignment.Center;
+        }
+
+        protected override Size MeasureCore(
+            Graphics graphics,
+            TextFormattingInformation textFormat,
+            bool rtl)
+        {
+            // The base measurement is passed to the core, which adjusts it for the column's span.
+            return mColumnCore.MeasureCore(graphics, textFormat, rtl,
+                base.MeasureCore(graphics, textFormat, rtl));
+        }
+
+
+        protected override void OnMouseDown(MouseEventArgs e)
+        {
+            base.OnMouseDown(e);
+            // The base handler runs first, and only then is MouseDown raised to this column's
+            // listeners.
+            mColumnCore.OnMouseDown(e, MouseDown);
+        }
+
+        protected override void OnMouseUp(MouseEventArgs e)
+        {
+            base.OnMouseUp(e);
+            mColumnCore.OnMouseUp(e, MouseUp);
+        }
+
+        /// <summary>
+        /// Creates cell specific for the grid extension by this column.
+        /// </summary>
+        public override GridCell CreateCell()
+        {
+            // A plain extended cell is used rather than a specialised image cell.
+            GridExtendedCell extendedCell = new GridExtendedCell();
+            // The text is cleared so that only the image is drawn in the cell.
+            extendedCell.Text = String.Empty;
+
+            return extendedCell;
+        }
+    }
+}
