@@ -16,6 +16,14 @@ namespace Vector.CANalyzer.ExtendedSandGrid
             set;
         }
 
+        /// <summary>
+        /// Position of the column in the grid; GridColumn supplies it.
+        /// </summary>
+        int Index
+        {
+            get;
+        }
+
         void RedrawColumn();
 
         /// <summary>
