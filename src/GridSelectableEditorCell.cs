@@ -8,7 +8,8 @@ namespace Vector.CANalyzer.ExtendedSandGrid
 {
 	/// <summary>
 	/// Cell that chooses its own editor. On entry it sets its editor type on the parent column,
-	/// because the column's editor is shared by all of its cells.
+	/// because the column's editor is shared by all of its cells, and on leave it puts the
+	/// column's own editor back.
 	/// </summary>
 	public class GridSelectableEditorCell : GridExtendedCell
 	{
@@ -49,6 +50,7 @@ namespace Vector.CANalyzer.ExtendedSandGrid
 		#region properties
 
 		private Type mTypeEditor;
+		private Type mTypeColumnEditor;
 		public Type EditorType
 		{
 			get
@@ -75,9 +77,23 @@ namespace Vector.CANalyzer.ExtendedSandGrid
 		{
 			base.OnEnter();
 
+			if (base.ParentColumn != null)
+			{
+				this.mTypeColumnEditor = base.ParentColumn.EditorType;
+			}
 			if (this.mTypeEditor != null && base.ParentColumn != null)
 			{
 				base.ParentColumn.EditorType = this.mTypeEditor;
+			}
+		}
+
+		protected override void OnLeave()
+		{
+			base.OnLeave();
+
+			if (base.ParentColumn != null)
+			{
+				base.ParentColumn.EditorType = this.mTypeColumnEditor;
 			}
 		}
 		

@@ -1,4 +1,6 @@
 using System.Drawing;
+using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using Divelements.SandGrid;
 using Vector.CANalyzer.ExtendedSandGrid;
@@ -95,6 +97,29 @@ namespace GridTests
         {
             ClickAt(point);
             OnMouseDoubleClick(Args(point, MouseButtons.Left, 2));
+        }
+
+        /// <summary>
+        /// The editor shown over a cell, or null.
+        /// </summary>
+        public Control Editor
+        {
+            get { return Controls.OfType<Panel>().Select(host => host.Controls[0]).SingleOrDefault(); }
+        }
+
+        public void EditorKey(Keys key)
+        {
+            typeof(Control).GetMethod("OnKeyDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Editor, new object[] { new KeyEventArgs(key) });
+        }
+
+        /// <summary>
+        /// Opens the cell's editor with a double-click, types the text and presses Enter.
+        /// </summary>
+        public void Edit(GridCell cell, string text)
+        {
+            DoubleClickAt(Centre(cell.Bounds));
+            Editor.Text = text;
+            EditorKey(Keys.Enter);
         }
 
         public void Key(Keys key)
