@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 using Divelements.SandGrid;
@@ -55,12 +56,11 @@ namespace GridTests
                 Rectangle face = new Rectangle(2, button.Bounds.Y + 2, 70, button.Bounds.Height - 4);
 
                 grid.MoveTo(centre);
-                Bitmap raised = grid.Picture().Clone(face, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
                 grid.Press(centre);
-                Bitmap pressed = grid.Picture().Clone(face, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
+                string pressed = Pixels(grid.Picture(), face);
                 grid.Release(centre);
                 Assert.Equal(1, clicks);
-                Assert.NotEqual(Pixels(raised), Pixels(pressed));
+                Assert.NotEqual(Pixels(grid.Picture(), face), pressed);
 
                 grid.Key(Keys.Space);
                 Assert.Equal(2, clicks);
@@ -106,16 +106,21 @@ namespace GridTests
         [Fact]
         public void EditWithSelectionCellClicksOnItsButtonOnly()
         {
-            using (TestGrid grid = new TestGrid(new GridEditWithSelectionColumn("A", 100)))
+            using (TestGrid grid = new TestGrid(new GridEditWithSelectionColumn("A", 100), new GridExtendedColumn("B", 100)))
             {
                 GridEditWithSelectionCell cell = (GridEditWithSelectionCell)grid[0, 0];
                 int clicks = 0;
                 cell.Click += delegate { clicks++; };
-                Point text = new Point(20, TestGrid.Centre(cell.Bounds).Y);
+                Point button = new Point(cell.Bounds.Right - 10, TestGrid.Centre(cell.Bounds).Y);
 
-                grid.ClickAt(text);
+                grid.ClickAt(new Point(20, button.Y));
                 Assert.Equal(0, clicks);
-                grid.ClickAt(new Point(cell.Bounds.Right - 10, text.Y));
+                grid.ClickAt(button);
+                Assert.Equal(1, clicks);
+
+                grid.MoveTo(new Point(150, button.Y));
+                grid.Press(button);
+                grid.Release(button);
                 Assert.Equal(1, clicks);
             }
         }
@@ -155,16 +160,22 @@ namespace GridTests
             {
                 GridNumericUpDownCell cell = (GridNumericUpDownCell)grid[0, 0];
                 Point up = new Point(cell.Bounds.Right - 8, cell.Bounds.Top + 3);
+                List<DateTime> changes = new List<DateTime>();
+                cell.ValueChanged += delegate { changes.Add(DateTime.Now); };
                 grid.MoveTo(up);
+
+                DateTime pressed = DateTime.Now;
                 grid.Press(up);
-
-                int atFirstTick = ValueAfter(cell, 700);
-                int atLastTick = ValueAfter(cell, 500);
+                Wait(1500);
                 grid.Release(up);
+                int released = cell.Value;
+                Wait(300);
 
-                Assert.Equal(2, atFirstTick);
-                Assert.True(atLastTick >= atFirstTick + 3, "value " + atLastTick + " after 1.2 s");
-                Assert.Equal(atLastTick, ValueAfter(cell, 300));
+                Assert.True(changes.Count >= 6, changes.Count + " changes in 1.5 s");
+                Assert.True(changes[1] - pressed > TimeSpan.FromMilliseconds(500), "first repeat after " + (changes[1] - pressed));
+                Assert.True(changes[2] - changes[1] > changes[5] - changes[4], "repeats do not speed up");
+                Assert.Equal(changes.Count, released);
+                Assert.Equal(released, cell.Value);
             }
         }
 
@@ -215,22 +226,21 @@ namespace GridTests
             }
         }
 
-        private static int ValueAfter(GridNumericUpDownCell cell, int milliseconds)
+        private static void Wait(int milliseconds)
         {
             DateTime end = DateTime.Now.AddMilliseconds(milliseconds);
             while (DateTime.Now < end)
             {
                 Application.DoEvents();
             }
-            return cell.Value;
         }
 
-        private static string Pixels(Bitmap picture)
+        private static string Pixels(Bitmap picture, Rectangle part)
         {
             string pixels = "";
-            for (int x = 0; x < picture.Width; x++)
+            for (int x = part.Left; x < part.Right; x++)
             {
-                for (int y = 0; y < picture.Height; y++)
+                for (int y = part.Top; y < part.Bottom; y++)
                 {
                     pixels += picture.GetPixel(x, y).ToArgb().ToString("x");
                 }

@@ -158,6 +158,7 @@ namespace GridTests
             {
                 Font font = new Font(FontFamily.GenericSansSerif, 12);
                 grid[0, 0].Font = font;
+                grid[0, 0].Text = "alpha";
 
                 grid.DoubleClickAt(TestGrid.Centre(grid[0, 0].Bounds));
                 TextBox editor = (TextBox)grid.Editor;
