@@ -331,14 +331,15 @@ namespace Vector.CANalyzer.ExtendedSandGrid
                             ControlPaint.DrawImageDisabled(context.Graphics, this.Image, rectImage.X, rectImage.Y, Color.Transparent);
                         }
                     }
+                    stringFormat.Dispose();
                 }
             }
         }
 
         private StringFormat GetStringFormat()
         {
-            // The returned StringFormat is never disposed by the caller, so one is created on
-            // every Draw.
+            // A new StringFormat is created on every Draw, and the caller disposes it after
+            // drawing.
             StringFormat stringFormat = new StringFormat();
             stringFormat.FormatFlags = StringFormatFlags.NoWrap;
             stringFormat.Trimming = StringTrimming.EllipsisCharacter;

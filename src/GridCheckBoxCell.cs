@@ -141,6 +141,11 @@ namespace Vector.CANalyzer.ExtendedSandGrid
                     mHot = true;
                     base.RedrawNeeded();
                 }
+                else if (!this.RectCheckBox.Contains(pt) && mHot == true)
+                {
+                    mHot = false;
+                    base.RedrawNeeded();
+                }
             }
         }
 

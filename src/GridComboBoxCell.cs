@@ -446,6 +446,7 @@ namespace Vector.CANalyzer.ExtendedSandGrid
 				this.mPopupClosed = true;
 
 				this.Grid.SandGrid.Controls.Remove(this.mControlPopup);
+				this.Grid.SandGrid.GotFocus -= new EventHandler(SandGrid_GotFocus);
 				mControlPopup.Dispose();
 				mControlPopup = null;
 

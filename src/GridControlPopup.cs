@@ -12,6 +12,7 @@ namespace Vector.CANalyzer.ExtendedSandGrid
 	class GridControlPopup : ContainerControl
 	{
 		private ListBox mListBox;
+		private Divelements.SandGrid.SandGridBase mSandGrid;
 
 		public ListBox ListBoxCtrl { get { return mListBox; } }
 
@@ -45,6 +46,7 @@ namespace Vector.CANalyzer.ExtendedSandGrid
 			// Stays hidden until the owner calls Show after adding it to a parent.
 			this.Visible = false;
 
+			this.mSandGrid = cell.Grid.SandGrid;
 			if (cell.Grid.SandGrid.Parent != null)
 			{
 				cell.Grid.SandGrid.Parent.Resize += new EventHandler(Parent_Resize);
@@ -54,6 +56,24 @@ namespace Vector.CANalyzer.ExtendedSandGrid
 				(cell.Grid.SandGrid as ExtendedSandGrid).GridScrolling += new GridScrollingHandler(GridControlPopup_GridScroll);
 			}
 			
+		}
+
+		protected override void Dispose(bool disposing)
+		{
+			// The handlers on the grid's parent and on the grid go with the popup, so that they
+			// do not keep a disposed popup alive.
+			if (disposing)
+			{
+				if (this.mSandGrid.Parent != null)
+				{
+					this.mSandGrid.Parent.Resize -= new EventHandler(Parent_Resize);
+				}
+				if (this.mSandGrid is ExtendedSandGrid)
+				{
+					(this.mSandGrid as ExtendedSandGrid).GridScrolling -= new GridScrollingHandler(GridControlPopup_GridScroll);
+				}
+			}
+			base.Dispose(disposing);
 		}
 
 		void mListBox_LostFocus(object sender, EventArgs e)

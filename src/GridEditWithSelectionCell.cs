@@ -348,7 +348,7 @@ namespace Vector.CANalyzer.ExtendedSandGrid
             {
                 if (Application.RenderWithVisualStyles)
                 {
-                    if (VisualStyleRenderer.IsElementDefined(VisualStyleElement.Button.PushButton.Hot))
+                    if (VisualStyleRenderer.IsElementDefined(VisualStyleElement.Button.PushButton.Disabled))
                     {
                         ButtonRenderer.DrawButton(graphics, rect, PushButtonState.Disabled);
                     }
@@ -398,6 +398,7 @@ namespace Vector.CANalyzer.ExtendedSandGrid
             {
                 graphics.DrawString("...", ellipsisFont, SystemBrushes.GrayText, loc, fmt);
             }
+            fmt.Dispose();
         }
         #endregion
 

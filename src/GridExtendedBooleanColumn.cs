@@ -135,17 +135,17 @@ namespace Vector.CANalyzer.ExtendedSandGrid
             }
 
             // Fallback: try converting the value already held in the cell to the desired type.
-            if (TypeDescriptor.GetConverter(desiredType).CanConvertFrom(
+            if (row.Cells[Index].GetValue() != null && TypeDescriptor.GetConverter(desiredType).CanConvertFrom(
                     row.Cells[Index].GetValue().GetType()))
             {
                 object obj = TypeDescriptor.GetConverter(desiredType).ConvertFrom(row.Cells[Index].GetValue());
-                // A converted value is accepted only when its type is exactly desiredType;
-                // anything else falls through.
-                if(obj.GetType() == desiredType)
+                // A converted value is accepted only when it is a desiredType (a nullable type
+                // takes its underlying type); anything else falls through.
+                if(desiredType.IsInstanceOfType(obj))
                     return obj;
             }
-            // When nothing converts, the cell value becomes true.
-            return true;
+            // When nothing converts, the cell keeps the value it holds.
+            return row.Cells[Index].GetValue();
         }
     }
 }

@@ -170,7 +170,7 @@ namespace Vector.CANalyzer.ExtendedSandGrid
 
                                 tmpBoundsBand.Height = (tmpBoundsBand.Height / 2);
 
-                                base.DrawColumnHeader(graphics, column, tmpBoundsBand, textFormat, 0);
+                                base.DrawColumnHeader(graphics, mColTemp, tmpBoundsBand, textFormat, 0);
 
 								if (tmpBoundsBand.Width > 0)
 								{
@@ -191,10 +191,10 @@ namespace Vector.CANalyzer.ExtendedSandGrid
 
                             // halve the row height
                             tmpBounds.Offset(0, (tmpBounds.Height / 2));
-                            // The lower half gets one extra pixel, so odd heights are covered. A
-                            // 21 px header gives 10 px for the band and 11 px starting at offset
-                            // 10.
-                            tmpBounds.Height = (tmpBounds.Height / 2) + 1;
+                            // The lower half gets the rest of the height, so odd heights are
+                            // covered. A 21 px header gives 10 px for the band and 11 px starting
+                            // at offset 10; a 20 px header gives 10 px and 10 px.
+                            tmpBounds.Height = tmpBounds.Height - (tmpBounds.Height / 2);
 
                             DrawSpannedHeader(column, baseGrid, tmpBounds, graphics, textFormat, state);
 						}

@@ -82,10 +82,11 @@ namespace Vector.CANalyzer.ExtendedSandGrid
     /// <param name="value">Start value to be shown.</param>
     public GridNumericUpDownCell( int value)
     {
-      // A value outside 0..100 is clamped by the setter, but Text still shows the unclamped value;
-      // for 150, Value is 100 and Text is "150".
+      // A value outside 0..100 is clamped by the setter, and Text shows the clamped value; for
+      // 150, Value is 100 and Text is "100". Text is set here because the setter returns early
+      // for 0.
       Value = value;
-      Text = value.ToString();
+      Text = Value.ToString();
     }
 
     /// <summary>
@@ -123,6 +124,7 @@ namespace Vector.CANalyzer.ExtendedSandGrid
         {
           return;
         }
+        int nOldValue = mnValue;
         mnValue = value;
         // Clamping runs against the limits current at assignment time; changing Minimum or Maximum
         // later does not re-clamp the stored value.
@@ -134,6 +136,11 @@ namespace Vector.CANalyzer.ExtendedSandGrid
         if (mnValue < Minimum)
         {
           mnValue = Minimum;
+        }
+        // A value that clamps back to the current one changes nothing and raises no event.
+        if (mnValue == nOldValue)
+        {
+          return;
         }
         Text = mnValue.ToString();
         // Raised only after clamping and updating Text, so handlers see the final value.
@@ -248,8 +255,12 @@ namespace Vector.CANalyzer.ExtendedSandGrid
 
         if (mSpinUpPressed || mSpinDownPressed)
         {
-          // Each press makes a new timer; the one held from an earlier press is replaced without
-          // being stopped here, and only OnMouseUp disposes the current one.
+          // Each press makes a new timer; one still held from an earlier press, whose release
+          // did not reach this cell, is disposed first so that it stops ticking.
+          if (mPressTimer != null)
+          {
+            mPressTimer.Dispose();
+          }
           mPressTimer = new Timer();
           mPressTimer.Tick += new EventHandler(mPressTimer_Tick);
           // The first repeat comes after 600 ms; each tick then halves the interval.
@@ -409,7 +420,7 @@ namespace Vector.CANalyzer.ExtendedSandGrid
     void mPressTimer_Tick(object sender, EventArgs e)
     {
       // Each tick moves the value by one in the pressed direction; clamping in the Value setter
-      // stops it at the limits while the timer keeps running.
+      // stops it at the limits, with no further ValueChanged, while the timer keeps running.
       if (mSpinUpPressed)
       {
         Value += 1;

@@ -62,7 +62,7 @@ namespace Vector.CANalyzer.ExtendedSandGrid
 				this.mTypeEditor = value;
 				// If this cell already has focus, the column is updated right away. Otherwise the
 				// change takes effect the next time the cell is entered.
-				if (base.Grid.SandGrid.FocusedElement == this)
+				if (base.Grid != null && base.Grid.SandGrid.FocusedElement == this)
 				{
 					base.ParentColumn.EditorType = this.mTypeEditor;
 				}

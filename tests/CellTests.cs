@@ -150,6 +150,9 @@ namespace GridTests
                 cell.Minimum = 1;
                 grid.ClickAt(down);
                 Assert.Equal(1, cell.Value);
+
+                grid.Rows[1].Cells[0] = new GridNumericUpDownCell(150);
+                Assert.Equal(100, grid[1, 0].GetValue());
             }
         }
 

@@ -42,6 +42,8 @@ namespace GridTests
                 Raise(list, "OnMouseClick", new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0));
                 Assert.Equal("green", cell.Text);
                 Assert.Equal(2, changes);
+
+                Assert.Null(typeof(ExtendedSandGrid).GetField("GridScrolling", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(grid));
             }
         }
 

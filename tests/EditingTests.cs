@@ -80,14 +80,14 @@ namespace GridTests
         }
 
         [Fact]
-        public void BooleanTextThatDoesNotParseIsShownAndFallsBackToTrue()
+        public void BooleanTextThatDoesNotParseIsShownAndKeepsTheValue()
         {
             GridExtendedBooleanColumn boolean = new GridExtendedBooleanColumn("Boolean", 60);
             boolean.AllowEditing = true;
             using (TestGrid grid = new TestGrid(boolean))
             {
                 Assert.Equal(1, MessageBoxesClosed(() => grid.Edit(grid[0, 0], "maybe")));
-                Assert.Equal(true, grid[0, 0].GetValue());
+                Assert.Equal(false, grid[0, 0].GetValue());
             }
         }
 

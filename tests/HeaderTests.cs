@@ -40,6 +40,7 @@ namespace GridTests
 
                 Assert.Equal(plainHeight * 2 + 1, height);
                 Assert.NotEqual(0, TestGrid.Ink(picture, new Rectangle(70, 0, 20, half)));
+                Assert.Equal(0, TestGrid.Ink(picture, new Rectangle(0, 0, 60, half)));
                 Assert.Equal(0, TestGrid.Ink(picture, new Rectangle(100, 0, 60, half)));
                 Assert.NotEqual(0, TestGrid.Ink(picture, new Rectangle(30, half, 20, height - half)));
                 Assert.NotEqual(0, TestGrid.Ink(picture, new Rectangle(110, half, 20, height - half)));
