@@ -113,11 +113,11 @@ namespace Vector.CANalyzer.ExtendedSandGrid
     {
       // Dialog code request: the grid wants arrow keys,
       // tab and character input.
-      if (m.Msg == 135) 
+      if (m.Msg == Constants.WM_GETDLGCODE)
       {
         // The message is answered without calling the base handler, so the grid keeps arrow, tab
         // and character keys.
-        m.Result = new IntPtr(131);
+        m.Result = new IntPtr(Constants.DLGC_WANTARROWS | Constants.DLGC_WANTTAB | Constants.DLGC_WANTCHARS);
       }
       else
       {
@@ -126,7 +126,7 @@ namespace Vector.CANalyzer.ExtendedSandGrid
         // the scroll.
         base.WndProc(ref m);
 
-        if (m.Msg == 276) //horizontal scroll message
+        if (m.Msg == Constants.WM_HSCROLL)
         {
           if (GridScrolling != null)
           {
@@ -139,7 +139,7 @@ namespace Vector.CANalyzer.ExtendedSandGrid
             }
           }
         }
-        else if (m.Msg == 277)//vertical scroll message
+        else if (m.Msg == Constants.WM_VSCROLL)
         {
           if (GridScrolling != null)
           {
