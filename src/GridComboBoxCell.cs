@@ -334,12 +334,10 @@ namespace Vector.CANalyzer.ExtendedSandGrid
 			if (this.mControlPopup.ListBoxCtrl.SelectedIndex != -1)
 			{
 				string valueSelected = this.mControlPopup.ListBoxCtrl.SelectedItem.ToString();
-				EventArgs newEventArgs = new EventArgs();
-
 				// The value is stored before the event fires, so handlers read the new value.
 				base.SetValue(valueSelected);
 
-				FireSelectedValueChangedEvent(newEventArgs);
+				FireSelectedValueChangedEvent(new EventArgs());
 
 				KillPopupControl();
 
@@ -456,12 +454,8 @@ namespace Vector.CANalyzer.ExtendedSandGrid
 
 		private Rectangle CalculateComboBoxButtonRectangle()
 		{
-			//Cell Bounds
-			Rectangle rectCell = this.Bounds;
-			Point pointCell = rectCell.Location;
-
 			//Button-Rect
-			return new Rectangle(pointCell.X + this.Bounds.Size.Width - 17, this.Bounds.Location.Y, 17, this.Bounds.Size.Height);
+			return new Rectangle(this.Bounds.Location.X + this.Bounds.Size.Width - 17, this.Bounds.Location.Y, 17, this.Bounds.Size.Height);
 		}
 
 		private void DrawComboBoxButtonDisabled(Rectangle rect, Graphics graphics)

@@ -128,8 +128,7 @@ namespace Vector.CANalyzer.ExtendedSandGrid
     {
       // Cells outside the clip rectangle are skipped entirely, so neither the base drawing nor the
       // overlay runs for them.
-      Boolean retVal = mCellCore.CellInClipRectangle(Grid.SandGrid, context.Graphics, Bounds);
-      if (retVal)
+      if (mCellCore.CellInClipRectangle(Grid.SandGrid, context.Graphics, Bounds))
       {
         base.Draw(context, rowFont, rowSelected, textFormat);
         // The overlay is drawn when either the cell or the whole grid is disabled.

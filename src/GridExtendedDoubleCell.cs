@@ -126,8 +126,7 @@ namespace Vector.CANalyzer.ExtendedSandGrid
     {
       // Cells outside the clip rectangle are skipped, so neither the base drawing nor the overlay
       // runs.
-      Boolean retVal = mCellCore.CellInClipRectangle(Grid.SandGrid, context.Graphics, Bounds);
-      if (retVal)
+      if (mCellCore.CellInClipRectangle(Grid.SandGrid, context.Graphics, Bounds))
       {
         base.Draw(context, rowFont, rowSelected, textFormat);
         if (!Enabled || !(Grid.SandGrid.Enabled))

@@ -70,8 +70,6 @@ namespace Vector.CANalyzer.ExtendedSandGrid
         {
             // A column's header is hidden when an earlier extended column spans across it. With
             // column 2 spanning 3, columns 3 and 4 are not drawn.
-            bool bRetVal = true;
-
             // When Spanning Headers not enabled
             if( !grid.EnableSpanningHeader )
             {
@@ -100,8 +98,7 @@ namespace Vector.CANalyzer.ExtendedSandGrid
                 }
             }
 
-            // return the value
-            return bRetVal;
+            return true;
         }
         #endregion
 

@@ -173,8 +173,7 @@ namespace Vector.CANalyzer.ExtendedSandGrid
     /// <param name="textFormat">Text formatting.</param>
     protected override void Draw(Divelements.SandGrid.Rendering.RenderingContext context, Font rowFont, bool rowSelected, Divelements.SandGrid.Rendering.TextFormattingInformation textFormat)
     {
-      Boolean retVal = mCellCore.CellInClipRectangle(Grid.SandGrid, context.Graphics, Bounds);
-      if (retVal)
+      if (mCellCore.CellInClipRectangle(Grid.SandGrid, context.Graphics, Bounds))
       {
         base.Draw(context, rowFont, rowSelected, textFormat);
         Rectangle spinsRect = CalculateSpinButtonsRectangle();
@@ -443,12 +442,9 @@ namespace Vector.CANalyzer.ExtendedSandGrid
     /// <returns></returns>
     private Rectangle CalculateSpinButtonsRectangle()
     {
-      Rectangle spinsRect;
-      Rectangle b = Bounds;
-      Point l = b.Location;
-			// The buttons take a 16 pixel strip at the right edge of the cell, full height; a cell
-			// narrower than 16 pixels puts the strip partly left of the cell.
-			spinsRect = new Rectangle(l.X + Bounds.Size.Width - 16, Bounds.Location.Y, 16, Bounds.Size.Height);
+      // The buttons take a 16 pixel strip at the right edge of the cell, full height; a cell
+      // narrower than 16 pixels puts the strip partly left of the cell.
+      Rectangle spinsRect = new Rectangle(Bounds.Location.X + Bounds.Size.Width - 16, Bounds.Location.Y, 16, Bounds.Size.Height);
       return CalculateGlobalRectangle(spinsRect);
     }
 

@@ -24,25 +24,25 @@ namespace Vector.CANalyzer.ExtendedSandGrid
 			: base()
 		{
 			// A null editor leaves the column's current editor unchanged when the cell is entered.
-			this.mTypeEditor = (editor != null) ? editor : null;
+			this.mTypeEditor = editor;
 		}
 
 		public GridSelectableEditorCell(string text, Type editor)
 			: base(text)
 		{
-			this.mTypeEditor = (editor != null) ? editor : null;
+			this.mTypeEditor = editor;
 		}
 
 		public GridSelectableEditorCell(string text, Image image, Type editor)
 			: base(text, image)
 		{
-			this.mTypeEditor = (editor != null) ? editor : null;
+			this.mTypeEditor = editor;
 		}
 
 		public GridSelectableEditorCell(string text, Image image, Font font, Type editor)
 			: base(text, image, font)
 		{
-			this.mTypeEditor = (editor != null) ? editor : null;
+			this.mTypeEditor = editor;
 		}
 
 		#endregion
