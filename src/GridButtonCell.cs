@@ -151,7 +151,7 @@ namespace Vector.CANalyzer.ExtendedSandGrid
                     // Tests the mouse position against the cell bounds, so a left release only
                     // raises Click while the pointer is still over the cell; releasing outside
                     // just leaves the button unpressed.
-                    if (Grid.SandGrid.RectangleToScreen(Grid.SandGrid.RectangleToClient(Bounds)).Contains((e.X), (e.Y)))
+                    if (Grid.SandGrid.RectangleToScreen(Grid.SandGrid.RectangleToClient(Bounds)).Contains(e.X, e.Y))
                     {
                         FireEventClicked();
                     }
@@ -171,7 +171,7 @@ namespace Vector.CANalyzer.ExtendedSandGrid
                     {
                         // While the left button is held, dragging off the cell draws it raised and
                         // dragging back draws it pressed again, like a standard push button.
-                        if (Grid.SandGrid.RectangleToScreen(Grid.SandGrid.RectangleToClient(Bounds)).Contains((e.X), (e.Y)))
+                        if (Grid.SandGrid.RectangleToScreen(Grid.SandGrid.RectangleToClient(Bounds)).Contains(e.X, e.Y))
                         {
                             mButtonPressed = true;
                         }

@@ -89,17 +89,17 @@ namespace Vector.CANalyzer.ExtendedSandGrid
                 {
                     switch (this.mCurrentDrawButtonState)
                     {
-                        case (DrawButtonState.ButtonNormal):
+                        case DrawButtonState.ButtonNormal:
                             {
                                 this.DrawButtonNormal(buttonRectangle, context.Graphics);
                                 break;
                             }
-                        case (DrawButtonState.ButtonHot):
+                        case DrawButtonState.ButtonHot:
                             {
                                 this.DrawButtonHot(buttonRectangle, context.Graphics);
                                 break;
                             }
-                        case (DrawButtonState.ButtonPressed):
+                        case DrawButtonState.ButtonPressed:
                             {
                                 this.DrawButtonPressed(buttonRectangle, context.Graphics);
                                 break;

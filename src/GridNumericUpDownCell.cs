@@ -432,7 +432,7 @@ namespace Vector.CANalyzer.ExtendedSandGrid
       {
         // Intervals run 600, 300, 150, 75, 37, 18, 9, 4, 2, 1 ms, so the repeat speeds up until
         // the button is released.
-        mPressTimer.Interval = (int)(mPressTimer.Interval / 2);
+        mPressTimer.Interval = mPressTimer.Interval / 2;
       }
     }
 

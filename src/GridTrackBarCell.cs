@@ -646,7 +646,7 @@ namespace Vector.CANalyzer.ExtendedSandGrid
 		{
 			// Convert.ToInt32 throws if the underlying value is not a number string. An empty
 			// string is one such case.
-			return (System.Convert.ToInt32(base.GetValueCore()));
+			return System.Convert.ToInt32(base.GetValueCore());
 		}
 
 		#endregion
@@ -663,7 +663,7 @@ namespace Vector.CANalyzer.ExtendedSandGrid
 			if (this.ValueChanged != null)
 			{
 				// Raised only after a committed change in OnMouseUp, never while dragging.
-				this.ValueChanged(this as object, EventArgs.Empty);
+				this.ValueChanged(this, EventArgs.Empty);
 			}
 		}
 
