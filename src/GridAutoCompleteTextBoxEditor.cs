@@ -91,10 +91,10 @@ namespace Vector.CANalyzer.ExtendedSandGrid
             this.Multiline = false;
             this.TextAlign = HorizontalAlignment.Left;
             // Register Events
-            this.TextChanged += new EventHandler(VGridEditorMultiline_TextChanged);
+            this.TextChanged += new EventHandler(GridAutoCompleteTextBoxEditor_TextChanged);
         }
 
-        void VGridEditorMultiline_TextChanged(object sender, EventArgs e)
+        void GridAutoCompleteTextBoxEditor_TextChanged(object sender, EventArgs e)
         {
             // The grid is marked dirty only while its editor is active, so setting Text through
             // EditorValue before editing starts does not count as a user change.

@@ -15,7 +15,7 @@ namespace Vector.CANalyzer.ExtendedSandGrid
     /// <summary>
     /// Member to store the band width
     /// </summary>
-    private int _BandWitdh;
+    private int _BandWidth;
 
     /// <summary>
     /// Member to store the band name
@@ -55,8 +55,8 @@ namespace Vector.CANalyzer.ExtendedSandGrid
     /// </summary>
     public int Witdh
     {
-      get { return _BandWitdh; }
-      set { _BandWitdh = value; }
+      get { return _BandWidth; }
+      set { _BandWidth = value; }
     }
   }
 }

@@ -48,13 +48,13 @@ namespace Vector.CANalyzer.ExtendedSandGrid
             set
             {
                 // Holds the old value. A redraw happens only if the value actually changed.
-                bool bChanged = mbValue;
+                bool bOldValue = mbValue;
                 mbValue = value;
                 // Text mirrors the value as "1" or "0", so sorting and text access still have a
                 // value to work with.
                 this.Text = this.mbValue ? "1" : "0";
 
-                if (bChanged != mbValue)
+                if (bOldValue != mbValue)
                 {
                     this.RedrawNeeded();
                 }

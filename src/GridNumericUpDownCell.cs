@@ -13,7 +13,7 @@ namespace Vector.CANalyzer.ExtendedSandGrid
     /// <summary>
     /// Constant for time to begin user action.
     /// </summary>
-    private const int BEGIN_TIMER_INTERVALL = 600;
+    private const int BEGIN_TIMER_INTERVAL = 600;
 
     /// <summary>
     /// Attribute indicating whether the spin up button is pressed.
@@ -218,7 +218,7 @@ namespace Vector.CANalyzer.ExtendedSandGrid
         {
           mCellCore.DrawDisabledOverlayColor(context.Graphics);
 
-          DrawSpinDownDisabled(spinsRect, context.Graphics);
+          DrawSpinDisabled(spinsRect, context.Graphics);
         }
       }
     }
@@ -263,7 +263,7 @@ namespace Vector.CANalyzer.ExtendedSandGrid
           mPressTimer = new Timer();
           mPressTimer.Tick += new EventHandler(mPressTimer_Tick);
           // The first repeat comes after 600 ms; each tick then halves the interval.
-          mPressTimer.Interval = BEGIN_TIMER_INTERVALL;
+          mPressTimer.Interval = BEGIN_TIMER_INTERVAL;
           mPressTimer.Enabled = true;
           mPressTimer.Start();
         }
@@ -565,7 +565,7 @@ namespace Vector.CANalyzer.ExtendedSandGrid
     /// </summary>
     /// <param name="rect">Rectangle of spin buttons.</param>
     /// <param name="graphics">Graphics to draw.</param>
-    private void DrawSpinDownDisabled (Rectangle rect, Graphics graphics)
+    private void DrawSpinDisabled (Rectangle rect, Graphics graphics)
     {
       DrawSpinButtons(rect, graphics,
         ButtonState.Inactive,

@@ -383,7 +383,7 @@ namespace Vector.CANalyzer.ExtendedSandGrid
 
         #endregion
 
-		#region Ovverrides
+		#region Overrides
 
 		#region OnMouseDown
 
@@ -421,10 +421,10 @@ namespace Vector.CANalyzer.ExtendedSandGrid
                 Point mousePntGrid = Grid.SandGrid.PointToGrid(Grid.SandGrid.PointToClient(Cursor.Position));
 
                 // get the thumbrectangle
-                Rectangle councel = RectangleThumb;
+                Rectangle rectThumb = RectangleThumb;
 
                 // check if the tumb have been clicked
-                if (councel.Contains(mousePntGrid))
+                if (rectThumb.Contains(mousePntGrid))
                 {
 					// Go back to normal mode if necessary
                     mbHotDrawing = false;
@@ -445,11 +445,11 @@ namespace Vector.CANalyzer.ExtendedSandGrid
                 // A click beside the thumb pages by one fifteenth of the range, at least 1 tick,
                 // toward the click, clamped to the range. With 0..100 this is 6 ticks. The value
                 // is only committed on mouse up.
-                if (mousePntGrid.X < councel.Left)
+                if (mousePntGrid.X < rectThumb.Left)
                 {
                     mnCurrentPosition = (mnCurrentPosition - tickToShift) < mnMinimum ? mnMinimum : (mnCurrentPosition - tickToShift);
                 }
-                else if (mousePntGrid.X > councel.Right)
+                else if (mousePntGrid.X > rectThumb.Right)
                 {
                     mnCurrentPosition = (mnCurrentPosition + tickToShift) > mnMaximum ? mnMaximum : (mnCurrentPosition + tickToShift);
                 }
@@ -485,7 +485,7 @@ namespace Vector.CANalyzer.ExtendedSandGrid
                     if (e.Button == MouseButtons.Left)
                     {
                         // save the old position
-                        int mnOldPoint = mnCurrentPosition;
+                        int nOldPosition = mnCurrentPosition;
 
                         // Calculate the new position
                         CalcTrackPos(Grid.SandGrid.PointToGrid(Cursor.Position));
@@ -495,7 +495,7 @@ namespace Vector.CANalyzer.ExtendedSandGrid
 
                         // ValueChanging fires only when the tick actually changes, not on every
                         // mouse move.
-                        if (mnOldPoint != mnCurrentPosition)
+                        if (nOldPosition != mnCurrentPosition)
                         {
                             // Redraw Cell
                             RedrawNeeded();
@@ -595,7 +595,7 @@ namespace Vector.CANalyzer.ExtendedSandGrid
                 Cursor.Clip = new Rectangle();
 
                 // save the last value in a tempvariable
-                int mnLastValue = Value;
+                int nLastValue = Value;
 
 				// save the new value from mouseposition in mnValue
 				this.Value = mnCurrentPosition;
@@ -605,7 +605,7 @@ namespace Vector.CANalyzer.ExtendedSandGrid
 
 				// get informed if the value has changed by comparing the values,
 				// if yes fire the value changed event
-                if (mnLastValue != Value && e.Button == MouseButtons.Left)
+                if (nLastValue != Value && e.Button == MouseButtons.Left)
 				{
 					//  Notify
 					this.FireEventValueChanged();
