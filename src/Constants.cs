@@ -1,8 +1,5 @@
 namespace Vector.CANalyzer.ExtendedSandGrid
 {
-    #region using Directives
-    #endregion using Directives
-
     /// <summary>
     /// Win32 window-message and dialog-code values for handling WM_GETDLGCODE and scroll messages;
     /// they must match the Windows SDK values.

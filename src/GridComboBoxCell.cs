@@ -460,7 +460,7 @@ namespace Vector.CANalyzer.ExtendedSandGrid
 
 		private void DrawComboBoxButtonDisabled(Rectangle rect, Graphics graphics)
 		{
-			bool Fallback = false;
+			bool fallback = false;
 
 			// Use the themed renderer only when visual styles are active and define this element;
 			// otherwise draw the classic button.
@@ -473,16 +473,16 @@ namespace Vector.CANalyzer.ExtendedSandGrid
 				}
 				else
 				{
-					Fallback = true;
+					fallback = true;
 				}
 			}
 			else
 			{
-				Fallback = true;
+				fallback = true;
 			}
 
 			// use windows widget-toolkit renderer if windows xp styles are not supported
-			if (Fallback)
+			if (fallback)
 			{
 				ControlPaint.DrawComboButton(graphics, rect, ButtonState.Inactive);
 			}
@@ -490,7 +490,7 @@ namespace Vector.CANalyzer.ExtendedSandGrid
 
 		private void DrawComboBoxButtonNormal(Rectangle rect, Graphics graphics)
 		{
-			bool Fallback = false;
+			bool fallback = false;
 
 			if (VisualStyleRenderer.IsSupported && Application.RenderWithVisualStyles)
 			{
@@ -501,16 +501,16 @@ namespace Vector.CANalyzer.ExtendedSandGrid
 				}
 				else
 				{
-					Fallback = true;
+					fallback = true;
 				}
 			}
 			else
 			{
-				Fallback = true;
+				fallback = true;
 			}
 
 			// use windows widget-toolkit renderer if windows xp styles are not supported
-			if (Fallback)
+			if (fallback)
 			{
 				ControlPaint.DrawComboButton(graphics, rect, ButtonState.Normal);
 			}
@@ -518,7 +518,7 @@ namespace Vector.CANalyzer.ExtendedSandGrid
 
 		private void DrawComboBoxButtonPressed(Rectangle rect, Graphics graphics)
 		{
-			bool Fallback = false;
+			bool fallback = false;
 
 			if (VisualStyleRenderer.IsSupported && Application.RenderWithVisualStyles)
 			{
@@ -529,16 +529,16 @@ namespace Vector.CANalyzer.ExtendedSandGrid
 				}
 				else
 				{
-					Fallback = true;
+					fallback = true;
 				}
 			}
 			else
 			{
-				Fallback = true;
+				fallback = true;
 			}
 
 			// use windows widget-toolkit renderer if windows xp styles are not supported
-			if (Fallback)
+			if (fallback)
 			{
 				ControlPaint.DrawComboButton(graphics, rect, ButtonState.Pushed);
 			}
@@ -546,7 +546,7 @@ namespace Vector.CANalyzer.ExtendedSandGrid
 
 		private void DrawComboBoxButtonHot(Rectangle rect, Graphics graphics)
 		{
-			bool Fallback = false;
+			bool fallback = false;
 
 			if (VisualStyleRenderer.IsSupported && Application.RenderWithVisualStyles)
 			{
@@ -557,16 +557,16 @@ namespace Vector.CANalyzer.ExtendedSandGrid
 				}
 				else
 				{
-					Fallback = true;
+					fallback = true;
 				}
 			}
 			else
 			{
-				Fallback = true;
+				fallback = true;
 			}
 
 			// use windows widget-toolkit renderer if windows xp styles are not supported
-			if (Fallback)
+			if (fallback)
 			{
 				// The classic renderer has no hot look, so the hot state draws the same as the
 				// normal one.
